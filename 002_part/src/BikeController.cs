@@ -96,15 +96,20 @@ public class BikeController : MonoBehaviour
         maxZoom = temp_aspect_ratio * maxZoom * 16.0f / 9.0f;
     }
 
+    bool centre_lowered;
+
     void OnEnable()
     {
         h = 0;
         speed = 1.0f;
 
         //making ccenter of mass
+        if (centre_lowered)
+            return;
+        centre_lowered = true;
         var lcom = rigidbody.centerOfMass;
         // Lowering the centre of mass by one unit keeps the bike from flipping too easily under
-        // the drive torque. Runs on every enable, so each re-enable lowers it further.
+        // the drive torque. Only the first enable lowers it; later ones leave it as it is.
         lcom.y -= 1;
 
         rigidbody.centerOfMass = lcom;
