@@ -27,9 +27,11 @@ public class MyLanguage : MonoBehaviour {
 
 		CurrentLaun = AISLocalizationController.GetSelectedLanguage.ToString();
 		change ();
-		// The handler is attached only after five seconds, so language changes made earlier are
-		// missed.
+		// The handler is attached only after five seconds; the title is brought up to date then,
+		// so a language picked earlier still shows.
 		yield return new WaitForSeconds(5);
+		CurrentLaun = AISLocalizationController.GetSelectedLanguage.ToString();
+		change ();
 		AISLocalizationController.Instance.languageChanged += delegate {
 
 			CurrentLaun = AISLocalizationController.GetSelectedLanguage.ToString();
