@@ -86,6 +86,7 @@ namespace Example
 			sound.main_title_sfx = sources[4];
 			sound.mainbg.clip = Named<AudioClip>("menu_music");
 			sound.main_title_sfx.clip = Named<AudioClip>("title");
+			sound.main_title_sfx.clip.length = 2f;
 			sound.btn_click = Named<AudioClip>("button");
 			sound.btn_other_click = Named<AudioClip>("button_other");
 			sound.clip_coin = Named<AudioClip>("coin");
@@ -150,7 +151,8 @@ namespace Example
 			language.tRusian = Named<Texture2D>("title_russian");
 			language.tSpanish = Named<Texture2D>("title_spanish");
 
-			// Bike selection: a carousel of four views, only the middle one in view.
+			// Bike selection: a carousel of four views, only the middle one in view; the next two
+			// wait at the left, the previous one at the right.
 			Transform bikeScreen = Make("BikeScreen", null, 20f, 100f).transform;
 			Button("Action_Btn_Bike_Next", bikeScreen, 7f, 0f);
 			Button("Action_Btn_Bike_Previous", bikeScreen, -7f, 0f);
@@ -165,7 +167,7 @@ namespace Example
 			Material wheel = Named<Material>("wheel");
 			for (int i = 0; i < 4; i++)
 			{
-				ui.View[i] = Make("View" + i, bikeScreen, i == 0 ? 0f : i == 1 ? -12f : 12f, 0f).transform;
+				ui.View[i] = Make("View" + i, bikeScreen, i == 0 ? 0f : i == 3 ? 12f : -12f, 0f).transform;
 				Button("Action_Btn_Choose_Bike_" + i, ui.View[i], 0f, -2f);
 				if (i > 0)
 					ui.Btn_Choose_Bike_Lock[i] = Button("Btn_Choose_Bike_Lock" + i, ui.View[i], 0f, -2f, -1f);

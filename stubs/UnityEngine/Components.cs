@@ -82,25 +82,36 @@ namespace UnityEngine
 		public string text;
 	}
 
-	public class AudioClip : Object {}
+	public class AudioClip : Object
+	{
+		/// <summary>Seconds; 0 plays until stopped (music that loops).</summary>
+		public float length;
+	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float pitch = 1f;
-		public bool isPlaying { get; private set; }
+		bool playing;
+		float startedAt;
+
+		public bool isPlaying
+		{
+			get { return playing && (clip == null || clip.length <= 0f || Time.time < startedAt + clip.length); }
+		}
 
 		static string Name(AudioClip c) { return c == null ? "none" : c.name; }
 
 		public void Play()
 		{
-			isPlaying = true;
+			playing = true;
+			startedAt = Time.time;
 			Console.WriteLine("[sound] play " + Name(clip));
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
+			playing = false;
 			Console.WriteLine("[sound] stop " + Name(clip));
 		}
 

@@ -120,6 +120,13 @@ namespace UnityEngine
 				double ex = Math.Atan2(2.0 * (qw * qx - qy * qz), Math.Sqrt(sy * sy + cy * cy));
 				double ey = Math.Atan2(sy, cy);
 				double ez = Math.Atan2(2.0 * (qw * qz + qx * qy), 1.0 - 2.0 * (qx * qx + qz * qz));
+				if (Math.Abs(Math.Abs(ex) - Math.PI / 2.0) < 1e-4)
+				{
+					// Straight up or down only y - z shows: z is 0, y where the right axis points.
+					Vector3 right = this * new Vector3(1f, 0f, 0f);
+					ez = 0.0;
+					ey = Math.Atan2(-right.z, right.x);
+				}
 				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
 			}
 		}
