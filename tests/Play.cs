@@ -38,6 +38,23 @@ namespace Tests
 			scene = new Scene(prefs);
 		}
 
+		/// <summary>Everything the game printed since it started.</summary>
+		public string Printed { get { return output.ToString(); } }
+
+		/// <summary>Saved star ratings: every level 0 stars but theme 0's level 0, which has `best`.</summary>
+		public static string Ratings(int best)
+		{
+			string[] themes = new string[4];
+			for (int t = 0; t < 4; t++)
+			{
+				string[] levels = new string[10];
+				for (int l = 0; l < 10; l++)
+					levels[l] = "{\"totalstar\":" + Scene.StarsIn(l) + ",\"higest_star\":" + (t + l == 0 ? best : 0) + "}";
+				themes[t] = "{\"level\":[" + string.Join(",", levels) + "]}";
+			}
+			return "s\tLevelStars\t[" + string.Join(",", themes) + "]";
+		}
+
 		/// <summary>Runs the commands and returns what the game printed meanwhile.</summary>
 		public string Do(params string[] commands)
 		{
@@ -47,7 +64,20 @@ namespace Tests
 			return output.ToString().Substring(from);
 		}
 
-		public string Status() { return Do("status").Trim(); }
+		/// <summary>A start on a PlayerPrefs file that already holds these "i|s TAB key TAB value" lines.</summary>
+		public static Play Saved(params string[] lines)
+		{
+			string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+			File.WriteAllLines(file, lines);
+			return new Play(file);
+		}
+
+		/// <summary>From the main screen: bike 0, theme 0, then the level, until it is in play.</summary>
+		public string ToLevel(int level)
+		{
+			return Do("tap Action_Btn_Play", "tap Action_Btn_Choose_Bike_0", "wait 1", "tap Action_Btn_Choose_Theme_0", "wait 1.5",
+				"tap Action_Btn_Choose_Level_" + level, "wait 5");
+		}
 
 		public string Show(string name) { return Scene.Show(Find(name)); }
 
@@ -55,6 +85,8 @@ namespace Tests
 		{
 			return Engine.All().Find(g => g.name == name && g.activeInHierarchy) ?? Engine.All().Find(g => g.name == name);
 		}
+
+		public static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
 
 		/// <summary>Quits as Unity does (PlayerPrefs saved) and starts again on the same file.</summary>
 		public Play Restart()
