@@ -10,7 +10,6 @@ namespace Example
 	public partial class Scene
 	{
 		public UI_Script ui;
-		public StarSystem starSystem;
 		static readonly string[] starTags = { "Yellow_Star", "Purple_Star", "Red_Star", "White_Star" };
 
 		/// <summary>Stars in level l of any theme: 5 in even levels, 10 in odd ones.</summary>

@@ -64,7 +64,7 @@ namespace Example
 			follow.AddComponent<Camera>();
 			follow.AddComponent<SmoothFollowCSharp>().target = ui.bikes[0].transform;
 
-			starSystem = Make("StarSystem", null, 0f, 0f).AddComponent<StarSystem>();
+			StarSystem starSystem = Make("StarSystem", null, 0f, 0f).AddComponent<StarSystem>();
 			starSystem.Theme = new StarSystem.Themes[4];
 			for (int t = 0; t < 4; t++)
 			{
