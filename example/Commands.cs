@@ -98,8 +98,8 @@ namespace Example
 			tap = null;
 		}
 
-		// The object of that name in the scene, active ones first.
-		static GameObject Find(string name)
+		/// <summary>The object of that name in the scene, active ones first.</summary>
+		public static GameObject Find(string name)
 		{
 			GameObject found = null;
 			foreach (GameObject g in Engine.All())

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Example;
 using Xunit;
 
 namespace Tests
@@ -12,15 +13,15 @@ namespace Tests
 			using (Play play = new Play())
 			{
 				play.ToLevel(0);
-				Transform drawn = Play.Find("LerpBike0").transform;
-				Play.Find("Bike0").transform.position = new Vector3(4f, 1f, 0f);
+				Transform drawn = Scene.Find("LerpBike0").transform;
+				Scene.Find("Bike0").transform.position = new Vector3(4f, 1f, 0f);
 				play.Do("wait 0.02");
 				Assert.InRange(drawn.position.x, 0.1f, 3.9f);
 				play.Do("wait 0.2");
 				Assert.Equal(4f, drawn.position.x, 2);
 				play.Do("tap Action_Btn_Pause", "wait 0.6", "tap Action_Btn_GP_Replay");
 				Assert.Equal(Vector3.zero, drawn.localPosition);
-				Assert.Equal(new Vector3(90f, 0f, 0f), Play.Find("LerpBike0_Front").transform.localEulerAngles);
+				Assert.Equal(new Vector3(90f, 0f, 0f), Scene.Find("LerpBike0_Front").transform.localEulerAngles);
 			}
 		}
 
@@ -30,8 +31,8 @@ namespace Tests
 			using (Play play = new Play())
 			{
 				play.ToLevel(0);
-				Transform camera = Play.Find("GameCamera").transform;
-				Play.Find("Bike0").transform.position = new Vector3(10f, 2f, 0f);
+				Transform camera = Scene.Find("GameCamera").transform;
+				Scene.Find("Bike0").transform.position = new Vector3(10f, 2f, 0f);
 				play.Do("wait 0.1");
 				Assert.InRange(camera.position.x, 0.1f, 9.9f);
 				play.Do("wait 1");
@@ -52,8 +53,8 @@ namespace Tests
 				Assert.True(seen.enabled);
 				Assert.False(Play.Get<Rotate_Wheels>("View3_Wheel0").enabled);
 				play.Do("tap Action_Btn_Bike_Next", "wait 0.5");
-				Assert.NotEqual(0f, Play.Find("View0_Wheel0").transform.localEulerAngles.z);
-				Assert.Equal(0f, Play.Find("View3_Wheel0").transform.localEulerAngles.z);
+				Assert.NotEqual(0f, Scene.Find("View0_Wheel0").transform.localEulerAngles.z);
+				Assert.Equal(0f, Scene.Find("View3_Wheel0").transform.localEulerAngles.z);
 			}
 		}
 
@@ -62,7 +63,7 @@ namespace Tests
 		{
 			using (Play play = new Play())
 			{
-				GameObject english = Play.Find("Title_English"), other = Play.Find("Title_Other");
+				GameObject english = Scene.Find("Title_English"), other = Scene.Find("Title_Other");
 				play.Do("language French", "wait 6");
 				Assert.True(other.activeSelf && !english.activeSelf);
 				Assert.Equal("title_french", Play.Get<MyLanguage>("Action_Btn_Title").Title_image.mainTexture.name);
@@ -79,8 +80,8 @@ namespace Tests
 			using (Play play = new Play())
 			{
 				play.ToLevel(0);
-				Assert.False(Play.Find("_grass").activeSelf);
-				Assert.True(Play.Find("Coins").activeSelf && Play.Find("Flag").activeSelf);
+				Assert.False(Scene.Find("_grass").activeSelf);
+				Assert.True(Scene.Find("Coins").activeSelf && Scene.Find("Flag").activeSelf);
 			}
 		}
 
@@ -89,8 +90,8 @@ namespace Tests
 		{
 			using (Play play = new Play())
 			{
-				Transform camera = Play.Find("FollowCamera").transform;
-				Play.Find("Bike0").transform.position = new Vector3(5f, 3f, 0f);
+				Transform camera = Scene.Find("FollowCamera").transform;
+				Scene.Find("Bike0").transform.position = new Vector3(5f, 3f, 0f);
 				play.Do("wait 0.02");
 				Assert.Equal(5f, camera.position.x, 3);
 				Assert.Equal(-10f, camera.position.z, 3);

@@ -1,5 +1,6 @@
 using AIS;
 using UnityEngine;
+using Example;
 using Xunit;
 
 namespace Tests
@@ -21,17 +22,17 @@ namespace Tests
 				Assert.Equal("sound_off", Play.Get<Renderer>("Action_Btn_Sound").material.mainTexture.name);
 				for (int i = 1; i <= 3; i++)
 				{
-					Assert.True(Play.Find("Btn_Choose_Bike_Lock" + i).activeSelf);
-					Assert.True(Play.Find("Btn_Choose_Theme_Lock" + i).activeSelf);
+					Assert.True(Scene.Find("Btn_Choose_Bike_Lock" + i).activeSelf);
+					Assert.True(Scene.Find("Btn_Choose_Theme_Lock" + i).activeSelf);
 				}
 				Assert.True(play.scene.ui.sound.mainbg.isPlaying);
 				Assert.Contains("[sound] play title", play.Printed);
 				Assert.Contains("[analytics] Main Screen", play.Printed);
-				Assert.False(Play.Find("Action_Btn_Logout").activeSelf);
+				Assert.False(Scene.Find("Action_Btn_Logout").activeSelf);
 				play.Do("wait 11");
-				Assert.Equal(12f, Play.Find("TitleBike").transform.localPosition.x, 2);
+				Assert.Equal(12f, Scene.Find("TitleBike").transform.localPosition.x, 2);
 				play.Do("wait 1.1");
-				Assert.True(Play.Find("TitleBike").transform.localPosition.x < -9f);
+				Assert.True(Scene.Find("TitleBike").transform.localPosition.x < -9f);
 			}
 		}
 
@@ -179,7 +180,7 @@ namespace Tests
 				Assert.Equal(4, UI_Script.Screen_No);
 				Assert.True(UI_Script.isplayed);
 				foreach (string shown in new[] { "Bike0", "LerpBike0", "Backdrop0", "GameCamera", "Theme0_Level0" })
-					Assert.True(Play.Find(shown).activeInHierarchy, shown);
+					Assert.True(Scene.Find(shown).activeInHierarchy, shown);
 				Assert.True(play.scene.ui.obj_Btn_LC_NextLevel.collider.enabled);
 				Assert.Equal("0", Play.Get<TextMesh>("Stars_Run").text);
 			}

@@ -33,7 +33,7 @@ namespace Tests
 				if (t.TypeInitializer != null)
 					((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())();
 			}
-			prefs = prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+			prefs = prefsFile ?? NewFile();
 			Console.SetOut(output);
 			scene = new Scene(prefs);
 		}
@@ -67,10 +67,12 @@ namespace Tests
 		/// <summary>A start on a PlayerPrefs file that already holds these "i|s TAB key TAB value" lines.</summary>
 		public static Play Saved(params string[] lines)
 		{
-			string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+			string file = NewFile();
 			File.WriteAllLines(file, lines);
 			return new Play(file);
 		}
+
+		static string NewFile() { return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"); }
 
 		/// <summary>From the main screen: bike 0, theme 0, then the level, until it is in play.</summary>
 		public string ToLevel(int level)
@@ -79,14 +81,7 @@ namespace Tests
 				"tap Action_Btn_Choose_Level_" + level, "wait 5");
 		}
 
-		public string Show(string name) { return Scene.Show(Find(name)); }
-
-		public static GameObject Find(string name)
-		{
-			return Engine.All().Find(g => g.name == name && g.activeInHierarchy) ?? Engine.All().Find(g => g.name == name);
-		}
-
-		public static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
+		public static T Get<T>(string name) where T : Component { return Scene.Find(name).GetComponent<T>(); }
 
 		/// <summary>Quits as Unity does (PlayerPrefs saved) and starts again on the same file.</summary>
 		public Play Restart()

@@ -2,6 +2,7 @@ using System.IO;
 using AIS;
 using Facebook;
 using UnityEngine;
+using Example;
 using Xunit;
 
 namespace Tests
@@ -123,9 +124,9 @@ namespace Tests
 				string[] bursts = { "Burst_Yellow_Star0", "Burst_Purple_Star1", "Burst_Red_Star2", "Burst_White_Star0" };
 				for (int i = 0; i < 4; i++)
 				{
-					Assert.False(Play.Find("Star" + i).activeSelf);
+					Assert.False(Scene.Find("Star" + i).activeSelf);
 					Assert.True(Play.Get<ParticleSystem>(bursts[i]).isPlaying, bursts[i]);
-					Assert.Equal(Play.Find("Star" + i).transform.position, Play.Find(bursts[i]).transform.position);
+					Assert.Equal(Scene.Find("Star" + i).transform.position, Scene.Find(bursts[i]).transform.position);
 				}
 			}
 		}
@@ -212,9 +213,9 @@ namespace Tests
 				string said = play.Do("hit Star0", "hit _collider");
 				Assert.Contains("[sound] level_failed", said);
 				Assert.True(Play.Get<ParticleSystem>("Blast").isPlaying);
-				Assert.Equal(Play.Find("Bike0").transform.position, Play.Find("Blast").transform.position);
-				Assert.True(Play.Find("Tyre_Front").activeSelf && Play.Find("Tyre_Rear").activeSelf);
-				Assert.Equal(Play.Find("Bike0_Rear").transform.position, Play.Find("Tyre_Rear").transform.position);
+				Assert.Equal(Scene.Find("Bike0").transform.position, Scene.Find("Blast").transform.position);
+				Assert.True(Scene.Find("Tyre_Front").activeSelf && Scene.Find("Tyre_Rear").activeSelf);
+				Assert.Equal(Scene.Find("Bike0_Rear").transform.position, Scene.Find("Tyre_Rear").transform.position);
 				Assert.Equal(7, UI_Script.Screen_No);
 				Assert.Equal(1, UI_Script.totalstars);
 				Assert.False(InputX.enabled);
@@ -262,11 +263,11 @@ namespace Tests
 				Assert.False(play.scene.ui.Helpscreen.gameObject.activeSelf);
 				play.Do("resume", "tap Action_Btn_GP_Resume", "wait 0.6", "hit Star0", "tap Action_Btn_Pause", "wait 0.6", "tap Action_Btn_GP_Replay", "wait 0.6");
 				Assert.Equal(4, UI_Script.Screen_No);
-				Assert.True(Play.Find("Star0").activeSelf);
+				Assert.True(Scene.Find("Star0").activeSelf);
 				Assert.Equal(0, BikeController.starcount);
 				play.Do("tap Action_Btn_Pause", "wait 0.6", "tap Action_Btn_GP_Level", "wait 1");
 				Assert.Equal(3, UI_Script.Screen_No);
-				Assert.False(Play.Find("Bike0").activeSelf);
+				Assert.False(Scene.Find("Bike0").activeSelf);
 			}
 		}
 
@@ -279,11 +280,11 @@ namespace Tests
 				play.Do("hit Flag", "wait 1", "tap Action_Btn_LC_NextLevel", "wait 6");
 				Assert.Equal(1, UI_Script.Selected_Level);
 				Assert.Equal(4, UI_Script.Screen_No);
-				Assert.True(Play.Find("Theme0_Level1").activeSelf);
-				Assert.Null(Play.Find("Theme0_Level0"));
+				Assert.True(Scene.Find("Theme0_Level1").activeSelf);
+				Assert.Null(Scene.Find("Theme0_Level0"));
 				play.Do("hit Star0", "hit Flag", "wait 1", "tap Action_Btn_LC_Reply", "wait 1");
 				Assert.Equal(4, UI_Script.Screen_No);
-				Assert.True(Play.Find("Star0").activeSelf);
+				Assert.True(Scene.Find("Star0").activeSelf);
 				play.Do("hit Flag", "wait 1", "tap Action_Btn_LC_Level", "wait 1");
 				Assert.Equal(3, UI_Script.Screen_No);
 			}
@@ -297,11 +298,11 @@ namespace Tests
 				play.ToLevel(0);
 				play.Do("hit Star0", "hit _collider", "wait 2.1", "tap Action_Btn_LF_Reply", "wait 1");
 				Assert.Equal(4, UI_Script.Screen_No);
-				Assert.False(Play.Find("Tyre_Front").activeSelf);
-				Assert.True(Play.Find("LerpBike0").activeSelf && Play.Find("Star0").activeSelf);
+				Assert.False(Scene.Find("Tyre_Front").activeSelf);
+				Assert.True(Scene.Find("LerpBike0").activeSelf && Scene.Find("Star0").activeSelf);
 				play.Do("hit _collider", "wait 2.1", "tap Action_Btn_LF_Level", "wait 1");
 				Assert.Equal(3, UI_Script.Screen_No);
-				Assert.False(Play.Find("Tyre_Rear").activeSelf);
+				Assert.False(Scene.Find("Tyre_Rear").activeSelf);
 			}
 		}
 
@@ -313,15 +314,15 @@ namespace Tests
 				string said = play.Do("tap Action_Btn_Facebook");
 				Assert.Contains("[facebook] feed My Collected Stars: 0", said);
 				Assert.Contains("[hud] Done", said);
-				Assert.True(Play.Find("Action_Btn_Logout").activeSelf);
+				Assert.True(Scene.Find("Action_Btn_Logout").activeSelf);
 				Assert.Contains("[hud] Logged out", play.Do("tap Action_Btn_Logout"));
-				Assert.False(FB.IsLoggedIn || Play.Find("Action_Btn_Logout").activeSelf);
+				Assert.False(FB.IsLoggedIn || Scene.Find("Action_Btn_Logout").activeSelf);
 				play.ToLevel(0);
 				said = play.Do("hit Star0", "hit Flag", "wait 1", "tap Action_Btn_LC_Facebook");
 				Assert.Contains("[facebook] feed My Collected Stars: 1", said);
-				Assert.True(Play.Find("Action_Btn_Lc_Logout").activeSelf);
+				Assert.True(Scene.Find("Action_Btn_Lc_Logout").activeSelf);
 				play.Do("tap Action_Btn_Lc_Logout");
-				Assert.False(FB.IsLoggedIn || Play.Find("Action_Btn_Lc_Logout").activeSelf);
+				Assert.False(FB.IsLoggedIn || Scene.Find("Action_Btn_Lc_Logout").activeSelf);
 			}
 		}
 
@@ -339,7 +340,7 @@ namespace Tests
 				string said = play.Do("tap Action_Btn_Facebook");
 				Assert.Contains("[hud] Failed", said);
 				Assert.DoesNotContain("[facebook] feed", said);
-				Assert.False(Play.Find("Action_Btn_Logout").activeSelf);
+				Assert.False(Scene.Find("Action_Btn_Logout").activeSelf);
 			}
 		}
 
