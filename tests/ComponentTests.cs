@@ -13,13 +13,19 @@ namespace Tests
 			using (Play play = new Play())
 			{
 				play.ToLevel(0);
-				Transform drawn = Scene.Find("LerpBike0").transform;
-				Scene.Find("Bike0").transform.position = new Vector3(4f, 1f, 0f);
-				play.Do("wait 0.02");
-				Assert.InRange(drawn.position.x, 0.1f, 3.9f);
-				play.Do("wait 0.2");
-				Assert.Equal(4f, drawn.position.x, 2);
-				play.Do("tap Action_Btn_Pause", "wait 0.6", "tap Action_Btn_GP_Replay");
+				Transform bike = Scene.Find("Bike0").transform, drawn = Scene.Find("LerpBike0").transform;
+				play.Do("velocity 5", "wait 1");
+				Assert.Equal(5.1f, bike.position.x, 2);
+				Assert.InRange(drawn.position.x, 4.9f, 5.1f);
+				play.Do("tilt 0.6", "wait 0.5");
+				Assert.InRange(bike.eulerAngles.z, 270f, 290f);
+				Assert.InRange(drawn.eulerAngles.z, 270f, 300f);
+				play.Do("tap Action_Btn_Pause", "wait 0.6");
+				Vector3 position = bike.position, angles = bike.eulerAngles;
+				play.Do("wait 0.5");
+				Assert.Equal(position, bike.position);
+				Assert.Equal(angles, bike.eulerAngles);
+				play.Do("tap Action_Btn_GP_Replay");
 				Assert.Equal(Vector3.zero, drawn.localPosition);
 				Assert.Equal(new Vector3(90f, 0f, 0f), Scene.Find("LerpBike0_Front").transform.localEulerAngles);
 			}

@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine's components and assets: it draws nothing, simulates no physics and
-// plays no sound, but keeps the values the scripts set and read. Cameras are orthographic and look
-// along +z; AudioSource prints what it plays.
+// Stand-in for UnityEngine's components and assets: it draws nothing and plays no sound, but keeps
+// the values the scripts set and read. Its only physics moves a body by its velocity and turns it
+// by its angular velocity. Cameras are orthographic and look along +z; AudioSource prints what it
+// plays.
 using System;
 
 namespace UnityEngine
@@ -40,6 +41,16 @@ namespace UnityEngine
 		public void AddRelativeTorque(float x, float y, float z)
 		{
 			torque = new Vector3(x, y, z);
+		}
+
+		/// <summary>One fixed step: a body that is not kinematic moves by its velocity and turns by
+		/// its angular velocity (radians per second); no gravity, forces or collisions.</summary>
+		internal void Step()
+		{
+			if (isKinematic)
+				return;
+			transform.position += velocity * Time.deltaTime;
+			transform.rotation = Quaternion.Turn(angularVelocity, Time.deltaTime) * transform.rotation;
 		}
 	}
 

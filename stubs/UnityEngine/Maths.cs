@@ -136,6 +136,14 @@ namespace UnityEngine
 			return (float)(d < 0.0 ? d + 360.0 : d);
 		}
 
+		/// <summary>The turn by an angular velocity (radians per second, world axes) over seconds.</summary>
+		internal static Quaternion Turn(Vector3 angularVelocity, float seconds)
+		{
+			N.Vector3 w = angularVelocity.ToNumerics();
+			float angle = w.Length() * seconds;
+			return angle == 0f ? identity : new Quaternion(N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(w), angle));
+		}
+
 		public static Quaternion Inverse(Quaternion q)
 		{
 			return new Quaternion(N.Quaternion.Inverse(q.ToNumerics()));
