@@ -60,6 +60,10 @@ namespace Example
 					Rigidbody body = ui.bikes[UI_Script.Selected_bike].rigidbody;
 					body.velocity = new Vector3(Number(arg), body.velocity.y, body.velocity.z);
 					break;
+				case "ads":
+					ui.ActionToDo = arg;
+					AISAdsScreen.Instance.ShowDialog(true);
+					break;
 				case "language":
 					AISLocalizationController.Instance.SelectLanguage((AISLocalizationController.Language)Enum.Parse(typeof(AISLocalizationController.Language), arg, true));
 					break;

@@ -350,19 +350,21 @@ namespace Tests
 			using (Play play = new Play())
 			{
 				play.ToLevel(0);
-				play.Do("hit Flag", "wait 1");
-				play.scene.ui.ActionToDo = "Action_Btn_LC_Reply";
-				AISAdsScreen.Instance.ShowDialog(true);
-				play.Do("tap OnOKClicked");
+				play.Do("hit Star0", "hit Flag", "wait 1", "ads Action_Btn_LC_Reply");
+				Assert.True(Scene.Find("AdsDialog").activeInHierarchy);
+				Assert.Contains("[ads] hide rect ads True", play.Do("tap OnOKClicked"));
 				Assert.Equal(4, UI_Script.Screen_No);
+				Assert.Equal(0, BikeController.starcount);
+				Assert.True(Scene.Find("Star0").activeSelf);
 				Assert.False(AISAdsScreen.Instance.gameObject.activeSelf || AISAdsScreen.Instance.dialog.activeSelf);
-				play.Do("wait 0.6", "tap Action_Btn_Pause", "wait 0.6");
-				play.scene.ui.ActionToDo = "Action_Btn_GP_Replay";
-				AISAdsScreen.Instance.ShowDialog(true);
+				play.Do("wait 0.6", "tap Action_Btn_Pause", "wait 0.6", "ads Action_Btn_GP_Replay");
 				Assert.Contains("[ads] hide rect ads", play.Do("tap OnCancelClicked"));
 				Assert.False(AISAdsScreen.Instance.gameObject.activeSelf);
 				Assert.Equal(5, UI_Script.Screen_No);
 				Assert.True(InputX.enabled);
+				play.Do("ads", "tap OnOKClicked");
+				Assert.Equal(5, UI_Script.Screen_No);
+				Assert.False(AISAdsScreen.Instance.gameObject.activeSelf);
 			}
 		}
 
