@@ -8,7 +8,7 @@ public class StopEmittingAfterDelay : MonoBehaviour
     /// Seconds of scaled game time.
     /// </summary>
     public float delay = 0.1f;
-    public IEnumerator Main()
+    public IEnumerator Start()
     {
         yield return new WaitForSeconds(delay);
         // Needs a ParticleEmitter on this GameObject; existing particles live on.
