@@ -113,8 +113,7 @@ namespace Tests
 		{
 			using (Play play = new Play())
 			{
-				play.Do("tap Action_Btn_Play", "tap Action_Btn_Choose_Bike_0", "wait 1", "tap Action_Btn_Choose_Theme_0", "wait 1.5",
-					"tap Action_Btn_Choose_Level_0", "wait 0.04");
+				play.ToLevel(0, "0.04");
 				Assert.True(Play.Get<ParticleEmitter>("Emitter").emit);
 				play.Do("wait 0.1");
 				Assert.False(Play.Get<ParticleEmitter>("Emitter").emit);

@@ -74,11 +74,11 @@ namespace Tests
 
 		static string NewFile() { return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"); }
 
-		/// <summary>From the main screen: bike 0, theme 0, then the level, until it is in play.</summary>
-		public string ToLevel(int level)
+		/// <summary>From the main screen: bike 0, theme 0, then the level, and `wait` seconds (until it is in play).</summary>
+		public string ToLevel(int level, string wait = "5")
 		{
 			return Do("tap Action_Btn_Play", "tap Action_Btn_Choose_Bike_0", "wait 1", "tap Action_Btn_Choose_Theme_0", "wait 1.5",
-				"tap Action_Btn_Choose_Level_" + level, "wait 5");
+				"tap Action_Btn_Choose_Level_" + level, "wait " + wait);
 		}
 
 		public static T Get<T>(string name) where T : Component { return Scene.Find(name).GetComponent<T>(); }
