@@ -526,7 +526,7 @@ public class UI_Script : MonoBehaviour
 	private void Load_Level(int sel_level)
 	{
 		level_path = "LevelData/Theme"+Selected_Theme.ToString()+"/Level_"+sel_level.ToString();
-		level_prefeb_referance = (Resources.Load(level_path, typeof(GameObject))) as GameObject;
+		level_prefeb_referance = Resources.Load(level_path, typeof(GameObject)) as GameObject;
 		loaded_level = Instantiate(level_prefeb_referance) as GameObject;
 	}
 	private void Unload_level()
@@ -610,7 +610,7 @@ public class UI_Script : MonoBehaviour
 		// already instantiated synchronously before this.
 		while (tempf<1f) {
 			tempf += Time.deltaTime*0.5f;
-			color_end_lbg.a = (tempf);
+			color_end_lbg.a = tempf;
 			mat_loading_bg.color = color_end_lbg;
 			yield return null;
 		}
@@ -619,7 +619,7 @@ public class UI_Script : MonoBehaviour
 		// below covers the last step.
 		while (tempf<0.99f) {
 			tempf += Time.deltaTime * 0.5f;
-			txt_load_indicator.text = ((tempf)*100f).ToString("f0")+"%";
+			txt_load_indicator.text = (tempf*100f).ToString("f0")+"%";
 			yield return null;
 		}
 		txt_load_indicator.text = "100%";
@@ -840,14 +840,14 @@ public class UI_Script : MonoBehaviour
 		txt_load_indicator.text = "0%";
 		while (tempf<1f) {
 			tempf += Time.deltaTime*0.5f;
-			color_end_lbg.a = (tempf);
+			color_end_lbg.a = tempf;
 			mat_loading_bg.color = color_end_lbg;
 			yield return null;
 		}
 		tempf = 0f;
 		while (tempf<0.99f) {
 			tempf += Time.deltaTime * 0.5f;
-			txt_load_indicator.text = ((tempf)*100f).ToString("f0")+"%";
+			txt_load_indicator.text = (tempf*100f).ToString("f0")+"%";
 			yield return null;
 		}
 		txt_load_indicator.text = "100%";
@@ -981,8 +981,7 @@ public class UI_Script : MonoBehaviour
 
 	private string link_share()
 	{
-		string str = "https://play.google.com/store/apps/details?id=com.melvofen.kids.toddlers.bike.hill.racing";
-		return str;
+		return "https://play.google.com/store/apps/details?id=com.melvofen.kids.toddlers.bike.hill.racing";
 	}
 
 	private void placefeed()
@@ -992,12 +991,9 @@ public class UI_Script : MonoBehaviour
 			// The logout buttons follow the current login state each time.
 			logoutButton.SetActive(FB.IsLoggedIn);
 			lclogoutbutton.SetActive(FB.IsLoggedIn);
-			string linkToAppstore,linkToAppstore2;
-			linkToAppstore = link_share();
-			linkToAppstore2 = linkToAppstore;
 			FB.Feed(
 				string.Empty,
-				linkToAppstore2,
+				link_share(),
 				"MotorBike Hill Racing",
 				"My Collected Stars: "+total_facebook_star,
 				"A game for Kids from MELVOFEN",
@@ -1039,12 +1035,9 @@ public class UI_Script : MonoBehaviour
 		// need to tap again.
 		if (FB.IsLoggedIn) 
 		{
-			string linkToAppstore,linkToAppstore2;
-			linkToAppstore = link_share();
-			linkToAppstore2 = linkToAppstore;
 			FB.Feed(
 				string.Empty,
-				linkToAppstore2,
+				link_share(),
 				"MotorBike Hill Racing",
 				"My Collected Stars: "+total_facebook_star,
 				"A game for Kids from MELVOFEN",
