@@ -1090,11 +1090,10 @@ public class UI_Script : MonoBehaviour
 	private bool isSimilar(Vector3 v1,Vector3 v2,float maxError)
 	{
 		Vector3 temp = v1 - v2;
-		// The name says squared magnitude, but this is |dx| + |dy|, the Manhattan distance in X
-		// and Y only. Z is ignored, so camera targets that differ only in depth count as reached
-		// at once.
-		float sqrdMag = (temp.x< 0 ? -temp.x : temp.x) + (temp.y < 0 ? -temp.y : temp.y);
-		if (sqrdMag < maxError)
+		// |dx| + |dy|, the Manhattan distance in X and Y only. Z is ignored, so camera targets that
+		// differ only in depth count as reached at once.
+		float error = (temp.x< 0 ? -temp.x : temp.x) + (temp.y < 0 ? -temp.y : temp.y);
+		if (error < maxError)
 		{
 			return true;
 		}
