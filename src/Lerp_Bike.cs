@@ -37,8 +37,8 @@ public class Lerp_Bike : MonoBehaviour {
 
 	public void Reset_Angle()
 	{
-		mytrans[0].localPosition = new Vector3(0, 0, 0);
-		mytrans[0].localEulerAngles = new Vector3(0, 0, 0);
+		mytrans[0].localPosition = Vector3.zero;
+		mytrans[0].localEulerAngles = Vector3.zero;
 
 		// Wheels rest at 90 degrees on x, so resetting to zero would turn them sideways.
 		mytrans[1].localEulerAngles = new Vector3(90, 0, 0);

@@ -1211,8 +1211,8 @@ public class UI_Script : MonoBehaviour
 		Invoke("Enable_Input",1.2f);
 		bikes[Selected_bike].SetActive(false);
 		lerpbikes[Selected_bike].SetActive(false);
-		bikes[Selected_bike].transform.localPosition = new Vector3(0,0,0);
-		bikes[Selected_bike].transform.localEulerAngles = new Vector3(0,0,0);
+		bikes[Selected_bike].transform.localPosition = Vector3.zero;
+		bikes[Selected_bike].transform.localEulerAngles = Vector3.zero;
 		bikecontroller[Selected_bike].Frontwheel.transform.localEulerAngles = new Vector3(90,0,0);
 		bikecontroller[Selected_bike].Rearwheel.transform.localEulerAngles = new Vector3(90,0,0);
 		// The lerp bike's angle is reset together with the physical bike so the two stay aligned.
@@ -1233,8 +1233,8 @@ public class UI_Script : MonoBehaviour
 	{
 		BikeController.starcount = 0;
 		bikecontroller[Selected_bike].txt_star.text = "0";
-		bikes[Selected_bike].transform.localPosition = new Vector3(0,0,0);
-		bikes[Selected_bike].transform.localEulerAngles = new Vector3(0,0,0);
+		bikes[Selected_bike].transform.localPosition = Vector3.zero;
+		bikes[Selected_bike].transform.localEulerAngles = Vector3.zero;
 		bikecontroller[Selected_bike].Frontwheel.transform.localEulerAngles = new Vector3(90,0,0);
 		bikecontroller[Selected_bike].Rearwheel.transform.localEulerAngles = new Vector3(90,0,0);
 		lerpbike[Selected_bike].Reset_Angle();
