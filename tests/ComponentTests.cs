@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 22-28: the component scripts, in the running game.</summary>
+	/// <summary>The component scripts, in the running game.</summary>
 	public class ComponentTests
 	{
 		[Fact]

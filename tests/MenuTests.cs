@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 1-8 and 18: the menus, from the start.</summary>
+	/// <summary>The menus and the back key, from the start.</summary>
 	public class MenuTests
 	{
 		static readonly string[] starLabels = { "Stars_Main", "Stars_Bike", "Stars_Theme", "Stars_Level" };

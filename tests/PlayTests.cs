@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 9-17 and 19-21: a level in play, its popups and what is saved.</summary>
+	/// <summary>A level in play, its popups, sharing, the ads dialog and what is saved.</summary>
 	public class PlayTests
 	{
 		[Fact]
